@@ -187,7 +187,7 @@ public class ManipulateGround : MonoBehaviour
             GroundMovement groundMove = newObjList[i].GetComponent<GroundMovement>();
 
             // Strength falls off linearly from 1 at pos to 0 at the radius edge. For example, dist
-            // 2 and radius 5 give 0.4, so the push is 5 * 0.4 = 2.
+            // 2 and radius 5 give 0.6, so the push is 5 * 0.6 = 3.
             double str = 1 - (newObjDistance[i] / radius);
 
             // The trigger is set once for each object in range, and never if nothing is in range.

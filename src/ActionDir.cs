@@ -1,0 +1,8 @@
+// Riktningen för en arrow action
+public enum ActionDir
+{
+    RIGHT,
+    LEFT,
+    UP,
+    DOWN
+}
