@@ -201,7 +201,7 @@ public class ManipulateGround : MonoBehaviour
                 break;
                 case ActionDir.LEFT:
                     groundMove.setNewAction(Vector2.left * (float)strength * (float)str, dir);
-                    if(firstDir == ActionDir.RIGHT)
+                    if(firstDir == ActionDir.LEFT)
                         anim.SetTrigger("MagicOut");
                     else 
                         anim.SetTrigger("MagicIn");

@@ -57,6 +57,19 @@ public class ManipulateGroundTests
     }
 
     [Fact]
+    public void leftPushPlaysMagicInTowardThePlayerAndMagicOutAway(){
+        GameObject tile = ground(3, 0);
+
+        press(KeyCode.RightArrow, KeyCode.LeftArrow); // pulled in to -1.5,0
+        waitOut();
+        press(KeyCode.LeftArrow, KeyCode.LeftArrow); // hit at -1,0, pushed away
+        waitOut();
+
+        assertAt(tile, -6, 0);
+        Assert.Equal(new[] { "MagicIn", "MagicOut" }, anim.triggers);
+    }
+
+    [Fact]
     public void sidewaysAimOverAGapDropsDownAndPushes(){
         GameObject below = ground(-10, -3); // the probe stops at -10,0 and hits at -10,-2.5
 
