@@ -10,7 +10,7 @@ public class ManipulateGround : MonoBehaviour
 
     private List<ActionDir> actionList = new List<ActionDir>(); // lagrar action (i rätt ordning), i listan kan det endast lagras 3 actions 
     private double delay = 0; // delay är counter föra all tiden mellan arrow action
-    private bool dewTheDew = false;
+    private bool actionsPending = false;
 
     public double rayAcc = 0.5f; // Hur ofta en ray ska "kollidera" med objekt
     public double maxRayLength = 10f; // Hur långt en ray kan gå
@@ -52,10 +52,10 @@ public class ManipulateGround : MonoBehaviour
         }
         // When the window runs out after the last press, a lone arrow is thrown away, while two
         // arrows cast as if a third arrow had come.
-        if(dewTheDew && delay >= maxDelay){
+        if(actionsPending && delay >= maxDelay){
             if(actionList.Count == 1){
                 delay = 0;
-                dewTheDew = false;
+                actionsPending = false;
                 clearActions();
             }
             else if(actionList.Count > 1){
@@ -88,7 +88,7 @@ public class ManipulateGround : MonoBehaviour
             Debug.Log("Down Arrow Action Added, delay: " + delay);
         }
         
-        dewTheDew = true;
+        actionsPending = true;
         // The window restarts from every press, so maxDelay limits the gap between presses rather
         // than the whole sequence. A value above zero also keeps Update counting.
         delay = 0 + Time.deltaTime;
@@ -96,7 +96,7 @@ public class ManipulateGround : MonoBehaviour
 
     private void castRay(){
         Debug.Log("castRay()");
-        dewTheDew = false;
+        actionsPending = false;
 
         // This needs an object named "Player" in the scene.
         Vector2 rayPos = GameObject.Find("Player").transform.position;
