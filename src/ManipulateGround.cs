@@ -91,7 +91,7 @@ public class ManipulateGround : MonoBehaviour
         actionsPending = true;
         // The window restarts from every press, so maxDelay limits the gap between presses rather
         // than the whole sequence. A value above zero also keeps Update counting.
-        delay = 0 + Time.deltaTime;
+        delay = Time.deltaTime;
     }
 
     private void castRay(){
